@@ -1,0 +1,108 @@
+using Mapster;
+using Microsoft.CSharp.RuntimeBinder;
+using Newtonsoft.Json;
+using Obsalin.PropertycloudMu.Properties;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
+using System.Timers;
+using System.Windows.Forms;
+
+namespace Obsalin
+{
+  public partial class FrmPropertycloudMu : FrmWithCallBack
+  {
+    private static CallSite<Action<CallSite, object, Account, string>> frmMenuCallSite;
+
+    private async void BtnProses_Click2(object sender, EventArgs e)
+    {
+      int step = 0;
+      try
+      {
+        step = 1;
+        if (string.IsNullOrEmpty(this.SaveToList.Text))
+        {
+          this.ShowWarningDialog(Sunny.UI.BaseConfig<CT>.Current.SelectListBeforeStart, false);
+          return;
+        }
+        step = 2;
+        this.BtnProses.Enabled = false;
+        step = 3;
+        this.Session.Category = this.Category.Text;
+        this.Session.TargetLimit = Convert.ToInt32(this.LimitResults.Text);
+        this.Session.IsDebug = this.IsDebug.Checked;
+        this.Session.IsLoadImage = this.IsLoadImages.Checked;
+        step = 4;
+        AppSession session1 = this.Session;
+        session1.LastProcess = Module1.SERT("", 934761861);
+        this.AddLog(Sunny.UI.BaseConfig<CT>.Current.Starting, Module1.SERT("ᑁᑦᑮᑧ", 684463112), true);
+        if (FrmPropertycloudMu.frmMenuCallSite == null)
+        {
+          FrmPropertycloudMu.frmMenuCallSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 1685431024), (IEnumerable<Type>) null, typeof (FrmPropertycloudMu), (IEnumerable<CSharpArgumentInfo>) new CSharpArgumentInfo[3]
+          {
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, (string) null),
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, (string) null),
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, (string) null)
+          }));
+        }
+
+        Action<CallSite, object, Account, string> target1 = FrmPropertycloudMu.frmMenuCallSite.Target;
+        CallSite<Action<CallSite, object, Account, string>> callSite1 = FrmPropertycloudMu.frmMenuCallSite;
+        object frmMenu = this.FrmMenu;
+        Account account = this.Account;
+        target1((CallSite) callSite1, frmMenu, account, Module1.SERT("ࣜ", 1793263852));
+        this.Log.ClearData();
+        this.Result.ClearData();
+        this.Session.Targets.Clear();
+
+        if (this.LimitResults.Text == Module1.SERT("ã", 688259283))
+        {
+          this.LimitResults.Text = Module1.SERT("ꀽꀼ", 152215564);
+        }
+
+        this.Session.SearchKeyword = "";
+        this.Session.Category = this.Category.Text;
+        this.Session.TargetLimit = Convert.ToInt32(this.LimitResults.Text);
+        this.Session.ListIds = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where<TreeNode>((Func<TreeNode, bool>) (n => n.Checked)).Select<TreeNode, string>((Func<TreeNode, string>) (n => n.Name)).ToList<string>();
+        this.Session.ListIdsStr = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where<TreeNode>((Func<TreeNode, bool>) (n => n.Checked)).Select<TreeNode, string>((Func<TreeNode, string>) (n => n.Text)).ToList<string>();
+        this.Session.IsDebug = this.IsDebug.Checked;
+
+        this.Category.Enabled = false;
+        this.LimitResults.Enabled = false;
+        this.SaveToList.Enabled = false;
+        this.BtnAddList.Enabled = false;
+        this.BtnRefreshList.Enabled = false;
+        this.BtnOtherOptions.Enabled = false;
+        this.BtnActions.Enabled = false;
+        this.Progres.Visible = false;
+        Sunny.UI.UIButton btnExportToExcel = this.BtnExportToExcel;
+        btnExportToExcel.Visible = this.Result.Datas.Count > 0;
+        this.Session.Page = 1;
+        this.Session.ScrollKe = 1;
+        this.Session.IsProcessing = true;
+        this.Session.IsStopScroll = false;
+        this.BtnProses.Text = Sunny.UI.BaseConfig<CT>.Current.Stop;
+        this.Session.JmlInsert = 0;
+        this.Session.JmlUpdate = 0;
+        this.Session.JmlIgnored = 0;
+        step = 5;
+
+        this.timerSaveSetting.Enabled = true;
+        this.timerSaveToDb.Enabled = true;
+        this.Session.LastUpdate = DateTime.Now;
+        this.SaveSession(false);
+        step = 6;
+        bool flag = await this.Browser.InitDriver("");
+      }
+      catch (Exception ex)
+      {
+        this.AddLog(string.Format(Module1.SERT("", 1270338781), (object) step, (object) ex.Message), Module1.SERT("긂긵긵긨긵", 1092070983), true);
+      }
+    }
+  }
+}
