@@ -98,6 +98,10 @@ namespace Obsalin
         this.SaveSession(false);
         step = 6;
         bool flag = await this.Browser.InitDriver("");
+        if (flag && !this.Session.Cfg.Username.IsNullOrEmpty())
+          await this.AutoLogin();
+        if (flag)
+          this.ScrollAndNextPage();
       }
       catch (Exception ex)
       {

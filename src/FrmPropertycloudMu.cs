@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using AngleSharp.Dom;
 using LitJson;
 using Mapster;
-using Microsoft.Web.WebView2.Core;
+using AngleSharp.Html.Dom;
 using Sunny.UI;
 using static Obsalin.ToolFunctions;
 
@@ -221,13 +221,13 @@ namespace Obsalin
                                 AddLog("Expanding..");
                                 await Delay(1000);                                
                             }
-                            int LimitResults = NumberLimitResults.Value;
+                            int LimitResults = this.LimitResults.Value;
                             int IndexList = StartListIndex;
                             int DetailScraped = 0;
                             while (true)
                             {
                                 int CountResult = Result.GetSuccessCount;
-                                if ((CountResult + DetailScraped) < CountResult + 114)
+                                if (IndexList < P.Data["list"].Count)
                                 {
                                     var RowData = P.Data["list"][IndexList];
                                     string RowUrl = RowData.GetMember("url");
@@ -478,7 +478,7 @@ namespace Obsalin
                             object detailObjectData = JsonMapper.ToObject(Mobile.businessTags.ToString());
 
                             string mobileTags = "";
-                            foreach (KeyValuePair<string, List<string>> dtMObj in (((LitJson.JsonData)detailObjectData)))
+                            foreach (KeyValuePair<string, JsonData> dtMObj in (((LitJson.JsonData)detailObjectData)))
                             {
 
                                 var tagKey = dtMObj.Key;
@@ -535,7 +535,7 @@ namespace Obsalin
                             var detailsProperty = P.Data["property_details_info"].ToString();
 
                             object detailObjectData2 = JsonMapper.ToObject(detailsProperty);
-                            foreach (KeyValuePair<string, List<string>> propInfo in (((LitJson.JsonData)detailObjectData2)))
+                            foreach (KeyValuePair<string, JsonData> propInfo in (((LitJson.JsonData)detailObjectData2)))
                             {
                                 var propValue = JsonMapper.ToObject(propInfo.Value.ToString());
                                     var propValueTitle = (((LitJson.JsonData)propValue)["title"]);

@@ -226,7 +226,7 @@ public partial class FrmPropertycloudMuSetting : UIEditForm
 
         LblInterval.Text = current.Interval;
 
-        LblIntervalList.Text = current.GetDetail;
+        LblIntervalList.Text = current.GetList;
         LblIntervalNextPage.Text = current.NextPage;
         LblIntervalDetail.Text = current.GetDetail;
         LblSecond1.Text = current.Seconds;
@@ -244,7 +244,7 @@ public partial class FrmPropertycloudMuSetting : UIEditForm
 
         try
         {
-            FilterPhoneInitial.Text = FilterPhoneInitial.Text.Replace("|", "");
+            FilterPhoneInitial.Text = FilterPhoneInitial.Text.Replace(" ", "");
 
             Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
 
