@@ -8,6 +8,13 @@ namespace Obsalin
     public class CarState
     {
         private static readonly HashSet<string> SeenIds = new HashSet<string>();
+        private static readonly TypeAdapterConfig CopyConfig = new TypeAdapterConfig();
+
+        static CarState()
+        {
+            // members such as the images' DataTable are handed on, not cloned
+            CopyConfig.Default.ShallowCopyForSameType(true);
+        }
 
         public string P { get; set; }
         public string url { get; set; }
@@ -43,7 +50,7 @@ namespace Obsalin
         /// <summary>Takes the values of source into this record.</summary>
         public void CopyTo(CarState source)
         {
-            source.Adapt(this);
+            source.Adapt(this, CopyConfig);
         }
 
         /// <summary>True when a listing with this id was met before; the first call records it.</summary>

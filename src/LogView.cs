@@ -21,11 +21,13 @@ namespace Obsalin
             Controls.Add(Grid);
             Controls.Add(LblWaiting);
             Translate();
+            CreateHandle();
         }
 
         public List<Log> Datas { get; } = new List<Log>();
 
-        /// <summary>Adds an entry; from another thread it is queued to the window's thread, which may be busy waiting for that thread.</summary>
+        /// <summary>Adds an entry; from another thread it is queued to the window's thread (whose handle the constructor made),
+        /// which may be busy waiting for that thread.</summary>
         public void AddData(string tool, string message, string category, bool addToDebug, string extra)
         {
             if (InvokeRequired)

@@ -1,0 +1,69 @@
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Sunny.UI;
+using Xunit;
+using static Obsalin.Tests.ToolWindow;
+
+namespace Obsalin.Tests
+{
+    public class RunTests
+    {
+        private static DataRow[] Start(ToolWindow tool)
+        {
+            OnUi(() => tool.Get<UIButton>("BtnAddList").PerformClick());
+            OnUi(() => tool.Get<UIButton>("BtnProses").PerformClick());
+            var result = tool.Get<ResultView>("Result");
+            Until(() => OnUi(() => result.GetSuccessCount) == 3, 180);
+            return OnUi(() => result.Datas.Cast<DataRow>().ToArray());
+        }
+
+        [Fact]
+        public void StartLogsInAndCollectsEveryListingUntilTheLastPage()
+        {
+            using (var tool = new ToolWindow(Session("secret")))
+            {
+                DataRow[] rows = Start(tool);
+                Assert.Equal(new[] { "Villa in Flic en Flac", "Apartment in Port Louis", "Land in Grand Baie" }, rows.Select(r => r["name"]));
+                Assert.Equal("Rs 4,200,000", rows[1]["price"]);
+                Assert.Equal("+230 5712 3402", rows[1]["ownerPhoneNumber"]);
+                Assert.Equal("Freehold", rows[2]["Sertifi"]);
+                Assert.Single(tool.Menu.Calls);
+
+                // the last page has no next page: the run ends there and adds nothing more
+                Thread.Sleep(15000);
+                Assert.Equal(3, OnUi(() => tool.Get<ResultView>("Result").GetSuccessCount));
+                Assert.EndsWith("?page=2", OnUi(() => tool.Form.Browser.GetDocument().Result.Url));
+
+                // Start saved the session, which the next start reads
+                AppSession saved = Program.LoadSession("Test", "Test");
+                Assert.Equal("secret", saved.Cfg.Password.DecryptRSA(""));
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordLeavesThePhonesHidden()
+        {
+            using (var tool = new ToolWindow(Session("wrong")))
+            {
+                Assert.All(Start(tool), r => Assert.Equal("", r["ownerPhoneNumber"]));
+            }
+        }
+
+        [Fact]
+        public void StartRefusesWhileNoListIsChecked()
+        {
+            using (var tool = new ToolWindow(Session("secret")))
+            {
+                int windows = OnUi(() => Application.OpenForms.Count);
+                tool.Form.BeginInvoke(new System.Action(() => tool.Get<UIButton>("BtnProses").PerformClick()));
+                Until(() => OnUi(() => Application.OpenForms.Count) > windows, 10);
+                OnUi(() => Application.OpenForms[windows].Close());
+                Assert.False(tool.Form.Session.IsProcessing);
+                Assert.True(OnUi(() => tool.Get<UIButton>("BtnProses").Enabled));
+                Assert.Empty(tool.Menu.Calls);
+            }
+        }
+    }
+}
