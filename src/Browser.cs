@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -88,16 +89,12 @@ namespace Obsalin
         public PageState(Browser browser, JObject state)
         {
             this.browser = browser;
-            foreach (var item in state)
-            {
-                Data[item.Key] = item.Key == "list" ? item.Value.ToObject<List<CarState>>()
-                    : item.Key == "detail" ? item.Value.ToObject<CarState>() : (object)item.Value.ToString();
-            }
+            foreach (var item in state) Data[item.Key] = new StateValue(item.Value);
             Error = state["error"];
             AgentState = state["agent"]?.ToObject<AgentState>();
         }
 
-        public Dictionary<string, dynamic> Data { get; } = new Dictionary<string, dynamic>();
+        public Dictionary<string, StateValue> Data { get; } = new Dictionary<string, StateValue>();
         public dynamic Error { get; }
         public AgentState AgentState { get; }
         public string Contacts { get; private set; }
@@ -107,5 +104,24 @@ namespace Obsalin
         {
             Contacts = await browser.GetString($"/contacts/{id}?q={query}&page={page}");
         }
+    }
+
+    /// <summary>A value of the page's state: its text, or the listing, or the list of listings, it holds.</summary>
+    public class StateValue
+    {
+        private readonly JToken token;
+
+        public StateValue(JToken token)
+        {
+            this.token = token;
+        }
+
+        public CarState this[int index] => token[index].ToObject<CarState>();
+
+        public int Count => token.Count();
+
+        public override string ToString() => token.ToString();
+
+        public static implicit operator CarState(StateValue value) => value.token.ToObject<CarState>();
     }
 }

@@ -125,7 +125,7 @@ namespace Site
             string Section(string title, string key, object value) => J(new { title, details = J(new[] { J(new { key, value }) }) });
             var state = new
             {
-                detail = new { P = l["id"], name = l["name"], businessTags = J(new { Type = J(l["type"]) }), Detailed = J(new[] { Section("Rooms", "Bedrooms", l["bedrooms"]) }) },
+                detail = new { P = l["id"], name = l["name"], businessTags = J(new { Type = J(new[] { l["type"] }) }), Detailed = J(new[] { Section("Rooms", "Bedrooms", l["bedrooms"]) }) },
                 property_details_info = J(new { size = Section("Size", "Property Area Size(m2)", l["area"] + " m") }),
                 is_user_info_available = loggedIn,
                 user_name = l["owner"],
