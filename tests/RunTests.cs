@@ -20,6 +20,20 @@ namespace Obsalin.Tests
         }
 
         [Fact]
+        public void WindowShowsTheTextsOfCT()
+        {
+            using (var tool = new ToolWindow(Session("secret")))
+            {
+                string[] texts = OnUi(() => new[]
+                {
+                    tool.Get<UILabel>("LblCategory").Text, tool.Get<UIButton>("BtnProses").Text, tool.Get<UIButton>("BtnOtherOptions").Text,
+                    tool.Get<ToolStripMenuItem>("MnTest").Text, tool.Get<TabPage>("TabLogs").Text,
+                });
+                Assert.Equal(new[] { CT.Current.Category, CT.Current.Start, CT.Current.OtherOptions, CT.Current.Test, CT.Current.Logs }, texts);
+            }
+        }
+
+        [Fact]
         public void StartLogsInAndCollectsEveryListingUntilTheLastPage()
         {
             using (var tool = new ToolWindow(Session("secret")))
