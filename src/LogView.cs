@@ -9,14 +9,14 @@ namespace Obsalin
     public class LogView : UserControl
     {
         private readonly Label LblWaiting = new Label { Dock = DockStyle.Top };
-        private readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AutoGenerateColumns = false, RowHeadersVisible = false };
+        private readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AutoGenerateColumns = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
         private readonly BindingList<Log> rows;
 
         public LogView()
         {
             rows = new BindingList<Log>(Datas);
             foreach (string name in new[] { "Time", "Category", "Message" })
-                Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = name, DataPropertyName = name, AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells });
+                Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = name, DataPropertyName = name });
             Grid.DataSource = rows;
             Controls.Add(Grid);
             Controls.Add(LblWaiting);
