@@ -112,9 +112,9 @@ namespace Obsalin
                 {
                     IntervalDetailMax.Text = "4";
                 }
-                if (FilterUrls.Text.Right(1) == "; ")
+                if (FilterUrls.Text.Right(2) == "; ")
                 {
-                    FilterUrls.Text = FilterUrls.Text.Left(FilterUrls.Text.Length - 1);
+                    FilterUrls.Text = FilterUrls.Text.Left(FilterUrls.Text.Length - 2);
                 }
                 debug = 3;
                 Session.Cfg.Username = Username.Text;

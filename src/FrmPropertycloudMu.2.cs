@@ -106,6 +106,18 @@ namespace Obsalin
       catch (Exception ex)
       {
         this.AddLog(string.Format(Module1.SERT("", 1270338781), (object) step, (object) ex.Message), Module1.SERT("긂긵긵긨긵", 1092070983), true);
+        this.timerSaveSetting.Enabled = false;
+        this.timerSaveToDb.Enabled = false;
+        this.Session.IsProcessing = false;
+        this.BtnProses.Text = Sunny.UI.BaseConfig<CT>.Current.Start;
+        this.BtnProses.Enabled = true;
+        this.Category.Enabled = true;
+        this.LimitResults.Enabled = true;
+        this.SaveToList.Enabled = true;
+        this.BtnAddList.Enabled = true;
+        this.BtnRefreshList.Enabled = true;
+        this.BtnOtherOptions.Enabled = true;
+        this.BtnActions.Enabled = true;
       }
     }
   }

@@ -227,7 +227,7 @@ namespace Obsalin
                             while (true)
                             {
                                 int CountResult = Result.GetSuccessCount;
-                                if (IndexList < P.Data["list"].Count)
+                                if (IndexList < P.Data["list"].Count && CountResult < LimitResults)
                                 {
                                     var RowData = P.Data["list"][IndexList];
                                     string RowUrl = RowData.GetMember("url");
@@ -305,7 +305,7 @@ namespace Obsalin
                                                             if (DataNode.Length != 1)
                                                             {
                                                                 AddLog(string.Format(T.RetryingSendRequest, DataNode.Length), "Debug");
-                                                                Task.Delay(500);
+                                                                Task.Delay(500).Wait();
                                                                 retryCount++;
                                                             }
                                                             else
@@ -320,6 +320,7 @@ namespace Obsalin
                                                     ma.cardYoutubeLink = node.GetNode("/div[@class='video-wrapper']/iframe[@class='video-item html-content']").GetAttributes("src", "");
                                                     System.Data.DataTable mobileImageDtItem = new System.Data.DataTable();
                                                     mobileImageDtItem.Clear();
+                                                    mobileImageDtItem.Columns.Add("mobileImageItem");
                                                     var noHtml = node.GetNode("/div[@class='swiper-container-detail swiper-container-initialized swiper-container-horizontal']");
                                                     {
                                                         var scriptItems = noHtml.GetNodes("/div[@class='swiper-wrapper']/div[@class='swiper-slide']/span");
@@ -327,7 +328,9 @@ namespace Obsalin
                                                         {
                                                             var scriptItem = scriptItems.Item(scri);
                                                             string bgData = scriptItem.GetNode("/img").GetAttributes("data-backup");
-                                                            mobileImageDtItem.NewRow()["mobileImageItem"] = bgData;
+                                                            var mobileImageRow = mobileImageDtItem.NewRow();
+                                                            mobileImageRow["mobileImageItem"] = bgData;
+                                                            mobileImageDtItem.Rows.Add(mobileImageRow);
                                                         }
                                                     }
                                                     ma.mobileImage = mobileImageDtItem;
@@ -347,20 +350,20 @@ namespace Obsalin
                                                     ma.mobileImage_1 = StrImgUrl;
                                                     ma.mobileImage_2 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-next']/span/img").GetAttributes("data-backup", "");
                                                     ma.mobileImage_3 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide ']/span/img").GetAttributes("data-backup", "");
-                                                    ma.mobileImage_4 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide ']/span/img").GetAttributes("data-backup", "");
+                                                    ma.mobileImage_4 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide '][2]/span/img").GetAttributes("data-backup", "");
                                                     var detailData = node.GetNode("/div[@class='container details']");
                                                     var detailInfos = detailData.GetNode("/div[@class='row']/div[@class='col-lg-3 col-sm-12']/div[@class='row']/div[@class='col-lg-8 col-sm-12 list-detail'] / h6[@class='mb-4']").GetHtml();
                                                     var detailItems = detailInfos.Split("<div").ToList();
 
 
                                                     string str = detailItems.Find(item => item.Contains("Sertifi"));
-                                                    ma.Sertifi = str.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    ma.Sertifi = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("nomor-id"));
-                                                    ma.idProperty = str.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    ma.idProperty = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("Telah"));
-                                                    ma.dtTimestampListed = str.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    ma.dtTimestampListed = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("Lebar"));
-                                                    ma.Wd = str.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    ma.Wd = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
 
                                                     // Data Pemilik
                                                     ma.ownerNameTxt = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/div[@class='media-thumb']/h6").GetHtml();
@@ -401,7 +404,7 @@ namespace Obsalin
 
                                 try
                                 {
-                                    if (Result.GetSuccessCount < Result.GetSuccessCount + 114 && IsWorking)
+                                    if (Result.GetSuccessCount < LimitResults && IsWorking)
                                     {
                                         gotoNextPage = true;
                                         NextStep = 0;
@@ -449,7 +452,6 @@ namespace Obsalin
                         await Task.Delay(Interval * 200);
                         if (Interval == 100) Interval = 0;
                     }
-                    return;
                     }
                     catch (Exception E)
                     {
@@ -487,6 +489,7 @@ namespace Obsalin
                             }
                             Mobile.businessTags = mobileTags;
                             object mobileDetailObjectData = JsonMapper.ToObject(Mobile.Detailed.ToString());
+                            Mobile.Detailed = "";
                             for (int dtM = 0; dtM < ((LitJson.JsonData)mobileDetailObjectData).Count; dtM++)
                             {
                                 object mobileDetailData = (((LitJson.JsonData)(mobileDetailObjectData))[dtM]);
@@ -506,7 +509,7 @@ namespace Obsalin
 
                                         Mobile.Si = double.Parse(S.Trim());
                                     }
-                                    Mobile.Detailed = dtMTitle + "=" + (((LitJson.JsonData)dtMDetails)[detIndx].ToString()) + ";";
+                                    Mobile.Detailed += dtMTitle + "=" + (((LitJson.JsonData)dtMDetails)[detIndx].ToString()) + ";";
                                 }
                             }
 
@@ -519,7 +522,7 @@ namespace Obsalin
                             await P.GetContactId("", 1, Mobile.P);
 
                             Mobile.Contacts = P.Contacts;
-                            object dataJson = JsonMapper.ToObject(Mobile.Contacts.ToString());
+                            object dataJson = JsonMapper.ToObject(Mobile.Contacts ?? "[]");
                             string concat = "";
                             for (int i = 0; i < ((LitJson.JsonData)dataJson).Count; i++)
                             {
@@ -568,9 +571,13 @@ namespace Obsalin
                       
                             AddLog(string.Format(T.TotalResult, Result.GetSuccessCount));
                             Result.AddMapping(ToDataRow<AgentState>(P.AgentState));
-                            NextStep = 0;
+                            NextStep = 1;
                             break;
 
+                        }
+                    case 1:
+                        {
+                            return;
                         }
                 }
                 await Task.Delay(NextDelay);

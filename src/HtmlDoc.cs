@@ -30,9 +30,11 @@ namespace Obsalin
         }
     }
 
-    /// <summary>An element of an HtmlDoc; a path such as /div[@class='x']/h5 is looked up below it.</summary>
+    /// <summary>An element of an HtmlDoc; a path such as /div[@class='x']/h5 is looked up below it, and a path
+    /// that finds nothing gives an empty element, which has no attributes, no HTML and nothing below it.</summary>
     public class Node
     {
+        private static readonly HtmlNode NotFound = new HtmlDocument().CreateElement("none");
         private readonly HtmlNode node;
 
         public Node(HtmlNode node)
@@ -52,8 +54,7 @@ namespace Obsalin
 
         public Node GetNode(string path)
         {
-            var found = node.SelectSingleNode("./" + path);
-            return found == null ? null : new Node(found);
+            return new Node(node.SelectSingleNode("./" + path) ?? NotFound);
         }
 
         public string GetAttributes(string name, string defaultValue = "")

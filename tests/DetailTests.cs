@@ -1,4 +1,6 @@
 using System.Data;
+using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 using static Obsalin.Tests.ToolWindow;
@@ -21,7 +23,9 @@ namespace Obsalin.Tests
                 }).Wait();
                 var result = tool.Get<ResultView>("Result");
                 Until(() => OnUi(() => result.GetSuccessCount) >= 2, 30);
-                return OnUi(() => new[] { result.Datas[0], result.Datas[1] });
+                // GetDetail reads the page once
+                Thread.Sleep(3000);
+                return OnUi(() => result.Datas.Cast<DataRow>().ToArray());
             }
         }
 
@@ -29,9 +33,11 @@ namespace Obsalin.Tests
         public void GetDetailAddsTheListingWithItsSectionsAndContacts()
         {
             DataRow[] rows = GetDetail(true);
+            Assert.Equal(2, rows.Length);
             Assert.Equal("Villa in Flic en Flac", rows[0]["name"]);
             Assert.Equal("250", rows[0]["Si"]);
-            Assert.Contains("Rooms=", (string)rows[0]["Detailed"]);
+            Assert.StartsWith("Rooms=", (string)rows[0]["Detailed"]);
+            Assert.Contains(";Land=", (string)rows[0]["Detailed"]);
             Assert.Contains("Size=", (string)rows[0]["Detailed"]);
             Assert.Equal("Anil Ramdin", rows[0]["ownerNameTxt"]);
             Assert.Equal("True", rows[0]["isOwnerInfoAvailable"]);

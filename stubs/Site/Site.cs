@@ -119,13 +119,16 @@ namespace Site
             return html.Append($"<script id=\"state\" type=\"application/json\">{J(new { list })}</script></body></html>").ToString();
         }
 
+        /// <summary>The classes of a detail page's image slides, from the first to the fifth and after.</summary>
+        private static readonly string[] Slides = { "swiper-slide swiper-slide-active", "swiper-slide swiper-slide-next", "swiper-slide ", "swiper-slide ", "swiper-slide" };
+
         /// <summary>A listing's page; the owner's and the agent's phones show only to a visitor who is logged in.</summary>
         private static string DetailPage(JObject l, bool loggedIn)
         {
             string Section(string title, string key, object value) => J(new { title, details = J(new[] { J(new { key, value }) }) });
             var state = new
             {
-                detail = new { P = l["id"], name = l["name"], businessTags = J(new { Type = J(new[] { l["type"] }) }), Detailed = J(new[] { Section("Rooms", "Bedrooms", l["bedrooms"]) }) },
+                detail = new { P = l["id"], name = l["name"], businessTags = J(new { Type = J(new[] { l["type"] }) }), Detailed = J(new[] { Section("Rooms", "Bedrooms", l["bedrooms"]), Section("Land", "Width", l["width"]) }) },
                 property_details_info = J(new { size = Section("Size", "Property Area Size(m2)", l["area"] + " m") }),
                 is_user_info_available = loggedIn,
                 user_name = l["owner"],
@@ -134,13 +137,11 @@ namespace Site
             return $@"<html><head><meta property=""og:description"" content=""{l["name"]} in {l["location"]}""></head><body>
 <div class=""video-wrapper""><iframe class=""video-item html-content"" src=""/video/{l["id"]}""></iframe></div>
 <div class=""swiper-container-detail swiper-container-initialized swiper-container-horizontal""><div class=""swiper-wrapper"">
-<div class=""swiper-slide swiper-slide-active""><span><img data-backup=""/img/{l["id"]}-1.jpg""></span></div>
-<div class=""swiper-slide swiper-slide-next""><span><img data-backup=""/img/{l["id"]}-2.jpg""></span></div>
-<div class=""swiper-slide ""><span><img data-backup=""/img/{l["id"]}-3.jpg""></span></div></div></div>
+{string.Concat(Enumerable.Range(1, (int)l["images"]).Select(i => $@"<div class=""{Slides[Math.Min(i, 5) - 1]}""><span><img data-backup=""/img/{l["id"]}-{i}.jpg""></span></div>"))}</div></div>
 <div class=""media-body""><h5 class=""dyn-cls colorcard-mobile-name m-0"">{l["price"]}</h5><div class=""product-infomation""><h2><p class=""m-0"">{l["type"]}</p></h2></div></div>
 <div class=""container details""><div class=""row"">
 <div class=""col-lg-3 col-sm-12""><div class=""row""><div class=""col-lg-8 col-sm-12 list-detail""><h6 class=""mb-4"">
-<div>Sertifikat</div>{l["certificate"]}<div class=""nomor-id"">ID</div>{l["id"]}<div>Telah tayang</div>{l["listed"]}<div>Lebar</div>{l["width"]}</h6></div></div></div>
+{(l["certificate"] == null ? "" : "<div>Sertifikat</div>" + l["certificate"])}<div class=""nomor-id"">ID</div>{l["id"]}<div>Telah tayang</div>{l["listed"]}<div>Lebar</div>{l["width"]}</h6></div></div></div>
 <div class=""col-lg-8 col-sm-12""><div class=""widget-item mb-4""><div class=""media""><div class=""media-body""><div class=""media-thumb""><h6>{l["owner"]}</h6></div>
 <p class=""mb-0 item-block"">Phone<br>{(loggedIn ? l["phone"] : "")}</p></div></div></div></div>
 </div></div>
