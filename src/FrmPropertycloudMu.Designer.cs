@@ -76,7 +76,7 @@ namespace Obsalin
             this.timerSaveToDb = new System.Windows.Forms.Timer(this.components);
             this.BtnAddList.Click += this.BtnAddList_Click;
             this.BtnOtherOptions.Click += this.BtnOtherOptions_Click;
-            this.BtnProses.Click += this.BtnProses_Click2;
+            this.BtnProses.Click += this.BtnProses_Click;
             this.ClientSize = new Size(640, 420);
             this.Controls.Add(this.TabMain);
             this.Text = "Property listings";

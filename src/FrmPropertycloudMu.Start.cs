@@ -19,7 +19,7 @@ namespace Obsalin
   {
     private static CallSite<Action<CallSite, object, Account, string>> frmMenuCallSite;
 
-    private async void BtnProses_Click2(object sender, EventArgs e)
+    private async void BtnProses_Click(object sender, EventArgs e)
     {
       int step = 0;
       try

@@ -52,7 +52,7 @@ partial class FrmPropertycloudMuSetting
         IsSaveOnlyHasPhone.CheckedChanged += IsSaveOnlyHasPhone_CheckedChanged;
         BtnReset.Click += BtnReset_Click;
         btnOK.Click += btnOK_Click;
-        Load += FrmInstagramSetting_Load;
+        Load += FrmPropertycloudMuSetting_Load;
         ClientSize = new Size(460, 400);
         Controls.Add(Tab1);
         Tab1.BringToFront();

@@ -101,7 +101,7 @@ public partial class FrmPropertycloudMuSetting : UIEditForm
         }
     }
 
-    private void FrmInstagramSetting_Load(object sender, EventArgs e)
+    private void FrmPropertycloudMuSetting_Load(object sender, EventArgs e)
     {
         SetCfg(Session.Cfg);
         SdhInit = true;
