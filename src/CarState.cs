@@ -48,7 +48,7 @@ namespace Obsalin
         }
 
         /// <summary>Takes the values of source into this record.</summary>
-        public void CopyTo(CarState source)
+        public void CopyFrom(CarState source)
         {
             source.Adapt(this, CopyConfig);
         }

@@ -233,7 +233,7 @@ namespace Obsalin
                                     string RowUrl = RowData.GetMember("url");
 
                                     CarState Mobile = P.Data["list"][IndexList];
-                                    mobile.CopyTo(Mobile);
+                                    mobile.CopyFrom(Mobile);
 
                                     AddLog(string.Format(T.GetTotalResults, ++IndexList, LimitResults));
 
@@ -370,7 +370,7 @@ namespace Obsalin
                                                     ma.ownerPhoneNumber = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/p[@class='mb-0 item-block']").GetHtml().Split("<br>").LastOrDefault();
 
 
-                                                    mobile.CopyTo(ma);
+                                                    mobile.CopyFrom(ma);
                                                     AddLog(string.Format("Data saved : {0}", ma.name), "Debug");
                                                 });
 
