@@ -1,17 +1,7 @@
-using Mapster;
 using Microsoft.CSharp.RuntimeBinder;
-using Newtonsoft.Json;
-using Obsalin.PropertycloudMu.Properties;
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Drawing.Imaging;
-using System.IO;
 using System.Linq;
-using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
-using System.Timers;
-using System.Windows.Forms;
 
 namespace Obsalin
 {
@@ -27,7 +17,7 @@ namespace Obsalin
         step = 1;
         if (string.IsNullOrEmpty(this.SaveToList.Text))
         {
-          this.ShowWarningDialog(Sunny.UI.BaseConfig<CT>.Current.SelectListBeforeStart, false);
+          this.ShowWarningDialog(T.SelectListBeforeStart, false);
           return;
         }
         step = 2;
@@ -38,24 +28,19 @@ namespace Obsalin
         this.Session.IsDebug = this.IsDebug.Checked;
         this.Session.IsLoadImage = this.IsLoadImages.Checked;
         step = 4;
-        AppSession session1 = this.Session;
-        session1.LastProcess = Module1.SERT("", 934761861);
-        this.AddLog(Sunny.UI.BaseConfig<CT>.Current.Starting, Module1.SERT("ᑁᑦᑮᑧ", 684463112), true);
+        this.Session.LastProcess = Module1.SERT("", 934761861);
+        this.AddLog(T.Starting, Module1.SERT("ᑁᑦᑮᑧ", 684463112), true);
         if (FrmPropertycloudMu.frmMenuCallSite == null)
         {
-          FrmPropertycloudMu.frmMenuCallSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 1685431024), (IEnumerable<Type>) null, typeof (FrmPropertycloudMu), (IEnumerable<CSharpArgumentInfo>) new CSharpArgumentInfo[3]
+          FrmPropertycloudMu.frmMenuCallSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 1685431024), null, typeof(FrmPropertycloudMu), new CSharpArgumentInfo[3]
           {
-            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, (string) null),
-            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, (string) null),
-            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, (string) null)
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, null),
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, null),
+            CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, null)
           }));
         }
 
-        Action<CallSite, object, Account, string> target1 = FrmPropertycloudMu.frmMenuCallSite.Target;
-        CallSite<Action<CallSite, object, Account, string>> callSite1 = FrmPropertycloudMu.frmMenuCallSite;
-        object frmMenu = this.FrmMenu;
-        Account account = this.Account;
-        target1((CallSite) callSite1, frmMenu, account, Module1.SERT("ࣜ", 1793263852));
+        FrmPropertycloudMu.frmMenuCallSite.Target(FrmPropertycloudMu.frmMenuCallSite, this.FrmMenu, this.Account, Module1.SERT("ࣜ", 1793263852));
         this.Log.ClearData();
         this.Result.ClearData();
         this.Session.Targets.Clear();
@@ -68,8 +53,8 @@ namespace Obsalin
         this.Session.SearchKeyword = "";
         this.Session.Category = this.Category.Text;
         this.Session.TargetLimit = Convert.ToInt32(this.LimitResults.Text);
-        this.Session.ListIds = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where<TreeNode>((Func<TreeNode, bool>) (n => n.Checked)).Select<TreeNode, string>((Func<TreeNode, string>) (n => n.Name)).ToList<string>();
-        this.Session.ListIdsStr = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where<TreeNode>((Func<TreeNode, bool>) (n => n.Checked)).Select<TreeNode, string>((Func<TreeNode, string>) (n => n.Text)).ToList<string>();
+        this.Session.ListIds = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Name).ToList();
+        this.Session.ListIdsStr = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Text).ToList();
         this.Session.IsDebug = this.IsDebug.Checked;
 
         this.Category.Enabled = false;
@@ -80,13 +65,12 @@ namespace Obsalin
         this.BtnOtherOptions.Enabled = false;
         this.BtnActions.Enabled = false;
         this.Progres.Visible = false;
-        Sunny.UI.UIButton btnExportToExcel = this.BtnExportToExcel;
-        btnExportToExcel.Visible = this.Result.Datas.Count > 0;
+        this.BtnExportToExcel.Visible = this.Result.Datas.Count > 0;
         this.Session.Page = 1;
         this.Session.ScrollKe = 1;
         this.Session.IsProcessing = true;
         this.Session.IsStopScroll = false;
-        this.BtnProses.Text = Sunny.UI.BaseConfig<CT>.Current.Stop;
+        this.BtnProses.Text = T.Stop;
         this.Session.JmlInsert = 0;
         this.Session.JmlUpdate = 0;
         this.Session.JmlIgnored = 0;
@@ -97,19 +81,19 @@ namespace Obsalin
         this.Session.LastUpdate = DateTime.Now;
         this.SaveSession(false);
         step = 6;
-        bool flag = await this.Browser.InitDriver("");
-        if (flag && !this.Session.Cfg.Username.IsNullOrEmpty())
+        bool browserStarted = await this.Browser.InitDriver("");
+        if (browserStarted && !this.Session.Cfg.Username.IsNullOrEmpty())
           await this.AutoLogin();
-        if (flag)
+        if (browserStarted)
           this.ScrollAndNextPage();
       }
       catch (Exception ex)
       {
-        this.AddLog(string.Format(Module1.SERT("", 1270338781), (object) step, (object) ex.Message), Module1.SERT("긂긵긵긨긵", 1092070983), true);
+        this.AddLog(string.Format(Module1.SERT("", 1270338781), step, ex.Message), Module1.SERT("긂긵긵긨긵", 1092070983), true);
         this.timerSaveSetting.Enabled = false;
         this.timerSaveToDb.Enabled = false;
         this.Session.IsProcessing = false;
-        this.BtnProses.Text = Sunny.UI.BaseConfig<CT>.Current.Start;
+        this.BtnProses.Text = T.Start;
         this.BtnProses.Enabled = true;
         this.Category.Enabled = true;
         this.LimitResults.Enabled = true;
