@@ -477,10 +477,10 @@ namespace Obsalin
 
                             CarState Mobile = P.Data["detail"];
 
-                            object detailObjectData = JsonMapper.ToObject(Mobile.businessTags.ToString());
+                            JsonData detailObjectData = JsonMapper.ToObject(Mobile.businessTags.ToString());
 
                             string mobileTags = "";
-                            foreach (KeyValuePair<string, JsonData> dtMObj in (((LitJson.JsonData)detailObjectData)))
+                            foreach (KeyValuePair<string, JsonData> dtMObj in detailObjectData)
                             {
 
                                 var tagKey = dtMObj.Key;
@@ -488,28 +488,28 @@ namespace Obsalin
                                 mobileTags += tagKey + "," + tagValue + ";";
                             }
                             Mobile.businessTags = mobileTags;
-                            object mobileDetailObjectData = JsonMapper.ToObject(Mobile.Detailed.ToString());
+                            JsonData mobileDetailObjectData = JsonMapper.ToObject(Mobile.Detailed.ToString());
                             Mobile.Detailed = "";
-                            for (int dtM = 0; dtM < ((LitJson.JsonData)mobileDetailObjectData).Count; dtM++)
+                            for (int dtM = 0; dtM < mobileDetailObjectData.Count; dtM++)
                             {
-                                object mobileDetailData = (((LitJson.JsonData)(mobileDetailObjectData))[dtM]);
-                                object mobileSectionObj = JsonMapper.ToObject(mobileDetailData.ToString());
+                                JsonData mobileDetailData = mobileDetailObjectData[dtM];
+                                JsonData mobileSectionObj = JsonMapper.ToObject(mobileDetailData.ToString());
 
-                                var dtMTitle = (((LitJson.JsonData)mobileSectionObj)["title"]);
-                                var dtMDetails = JsonMapper.ToObject((((LitJson.JsonData)mobileSectionObj)["details"]).ToString());
-                                for (int detIndx = 0; detIndx < ((LitJson.JsonData)dtMDetails).Count; detIndx++)
+                                var dtMTitle = mobileSectionObj["title"];
+                                var dtMDetails = JsonMapper.ToObject(mobileSectionObj["details"].ToString());
+                                for (int detIndx = 0; detIndx < dtMDetails.Count; detIndx++)
                                 {
 
-                                    var detailsMobileValue = JsonMapper.ToObject((((LitJson.JsonData)dtMDetails))[detIndx].ToString());
-                                    var detailsMobileValueKey = (((LitJson.JsonData)detailsMobileValue)["key"]);
+                                    var detailsMobileValue = JsonMapper.ToObject(dtMDetails[detIndx].ToString());
+                                    var detailsMobileValueKey = detailsMobileValue["key"];
                                     if (detailsMobileValueKey.ToString().Contains("Property Area Size("))
                                     {
-                                        var detailsMobileValueValue = (((LitJson.JsonData)detailsMobileValue)["value"]);
+                                        var detailsMobileValueValue = detailsMobileValue["value"];
                                         var S = detailsMobileValueValue.ToString().Replace("m", "");
 
                                         Mobile.Si = double.Parse(S.Trim());
                                     }
-                                    Mobile.Detailed += dtMTitle + "=" + (((LitJson.JsonData)dtMDetails)[detIndx].ToString()) + ";";
+                                    Mobile.Detailed += dtMTitle + "=" + dtMDetails[detIndx].ToString() + ";";
                                 }
                             }
 
@@ -522,14 +522,14 @@ namespace Obsalin
                             await P.GetContactId("", 1, Mobile.P);
 
                             Mobile.Contacts = P.Contacts;
-                            object dataJson = JsonMapper.ToObject(Mobile.Contacts ?? "[]");
+                            JsonData dataJson = JsonMapper.ToObject(Mobile.Contacts ?? "[]");
                             string concat = "";
-                            for (int i = 0; i < ((LitJson.JsonData)dataJson).Count; i++)
+                            for (int i = 0; i < dataJson.Count; i++)
                             {
-                                var mobileMV = (((LitJson.JsonData)dataJson)[i]);
+                                var mobileMV = dataJson[i];
                                 var objSection = JsonMapper.ToObject(mobileMV.ToString());
 
-                                var mobilePns = (((LitJson.JsonData)objSection)["phone_numbers"]);
+                                var mobilePns = objSection["phone_numbers"];
                                 concat += mobilePns[0]["full_phone_number"].ToString() + ",";
 
                             }
@@ -537,25 +537,25 @@ namespace Obsalin
                             Mobile.ownerPhoneNumber = concat;
                             var detailsProperty = P.Data["property_details_info"].ToString();
 
-                            object detailObjectData2 = JsonMapper.ToObject(detailsProperty);
-                            foreach (KeyValuePair<string, JsonData> propInfo in (((LitJson.JsonData)detailObjectData2)))
+                            JsonData detailObjectData2 = JsonMapper.ToObject(detailsProperty);
+                            foreach (KeyValuePair<string, JsonData> propInfo in detailObjectData2)
                             {
                                 var propValue = JsonMapper.ToObject(propInfo.Value.ToString());
-                                    var propValueTitle = (((LitJson.JsonData)propValue)["title"]);
-                                    var propValueDetails = JsonMapper.ToObject((((LitJson.JsonData)propValue)["details"]).ToString());
-                                for (int detIndx = 0; detIndx < ((LitJson.JsonData)propValueDetails).Count; detIndx++)
+                                    var propValueTitle = propValue["title"];
+                                    var propValueDetails = JsonMapper.ToObject(propValue["details"].ToString());
+                                for (int detIndx = 0; detIndx < propValueDetails.Count; detIndx++)
                                 {
 
-                                    var detailsValue = JsonMapper.ToObject((((LitJson.JsonData)propValueDetails))[detIndx].ToString());
-                                    var detailsValueKey = (((LitJson.JsonData)detailsValue)["key"]);
+                                    var detailsValue = JsonMapper.ToObject(propValueDetails[detIndx].ToString());
+                                    var detailsValueKey = detailsValue["key"];
                                     if (detailsValueKey.ToString().Contains("Property Area Size("))
                                     {
-                                        var detailsValueValue = (((LitJson.JsonData)detailsValue)["value"]);
+                                        var detailsValueValue = detailsValue["value"];
                                         var S = detailsValueValue.ToString().Replace("m","");
 
                                         Mobile.Si = double.Parse(S.Trim());
                                     }
-                                    Mobile.Detailed += propValueTitle +"="+ (((LitJson.JsonData)propValueDetails)[detIndx].ToString())+";";
+                                    Mobile.Detailed += propValueTitle +"="+ propValueDetails[detIndx].ToString()+";";
                                 }
                             }
                             
