@@ -287,7 +287,7 @@ namespace Obsalin
                                             {
                                                 Parallel.For(0, DataNode.Length, elm =>
                                                 {
-                                                    CarState ma = new CarState();
+                                                    CarState detailMobile = new CarState();
                                                     var node = DataNode.Item(elm);
                                                     AddLog(string.Format("Getting detail {0} from {1} : ", elm, lenData), "Debug");
 
@@ -317,61 +317,61 @@ namespace Obsalin
                                                         }
                                                         return;
                                                     }
-                                                    ma.cardYoutubeLink = node.GetNode("/div[@class='video-wrapper']/iframe[@class='video-item html-content']").GetAttributes("src", "");
+                                                    detailMobile.cardYoutubeLink = node.GetNode("/div[@class='video-wrapper']/iframe[@class='video-item html-content']").GetAttributes("src", "");
                                                     System.Data.DataTable mobileImageDtItem = new System.Data.DataTable();
                                                     mobileImageDtItem.Clear();
                                                     mobileImageDtItem.Columns.Add("mobileImageItem");
-                                                    var noHtml = node.GetNode("/div[@class='swiper-container-detail swiper-container-initialized swiper-container-horizontal']");
+                                                    var imageSlider = node.GetNode("/div[@class='swiper-container-detail swiper-container-initialized swiper-container-horizontal']");
                                                     {
-                                                        var scriptItems = noHtml.GetNodes("/div[@class='swiper-wrapper']/div[@class='swiper-slide']/span");
-                                                        for (int scri = 0; scri < scriptItems.Length; scri++)
+                                                        var slides = imageSlider.GetNodes("/div[@class='swiper-wrapper']/div[@class='swiper-slide']/span");
+                                                        for (int slideIndex = 0; slideIndex < slides.Length; slideIndex++)
                                                         {
-                                                            var scriptItem = scriptItems.Item(scri);
-                                                            string bgData = scriptItem.GetNode("/img").GetAttributes("data-backup");
+                                                            var slide = slides.Item(slideIndex);
+                                                            string imageUrl = slide.GetNode("/img").GetAttributes("data-backup");
                                                             var mobileImageRow = mobileImageDtItem.NewRow();
-                                                            mobileImageRow["mobileImageItem"] = bgData;
+                                                            mobileImageRow["mobileImageItem"] = imageUrl;
                                                             mobileImageDtItem.Rows.Add(mobileImageRow);
                                                         }
                                                     }
-                                                    ma.mobileImage = mobileImageDtItem;
+                                                    detailMobile.mobileImage = mobileImageDtItem;
 
                                                     
-                                                    ma.P = Mobile.P;
-                                                    ma.name = Mobile.name;
-                                                    ma.Si = Mobile.Si;
-                                                    ma.Ld = Mobile.Ld;
-                                                    ma.Wd = Mobile.Wd;
-                                                    ma.type = Mobile.type;
+                                                    detailMobile.P = Mobile.P;
+                                                    detailMobile.name = Mobile.name;
+                                                    detailMobile.Si = Mobile.Si;
+                                                    detailMobile.Ld = Mobile.Ld;
+                                                    detailMobile.Wd = Mobile.Wd;
+                                                    detailMobile.type = Mobile.type;
 
-                                                    ma.price = node.GetNode("/div[@class='media-body']/h5[@class='dyn-cls colorcard-mobile-name m-0']").GetHtml();
-                                                    ma.mobileMerken = node.GetNode("/div[@class='media-body']/div[@class='product-infomation']/h2/p[@class='m-0']").GetHtml();
-                                                    ma.description = (node.GetNode("/meta[@property='og:description']").GetAttributes("content", ""));
+                                                    detailMobile.price = node.GetNode("/div[@class='media-body']/h5[@class='dyn-cls colorcard-mobile-name m-0']").GetHtml();
+                                                    detailMobile.mobileMerken = node.GetNode("/div[@class='media-body']/div[@class='product-infomation']/h2/p[@class='m-0']").GetHtml();
+                                                    detailMobile.description = (node.GetNode("/meta[@property='og:description']").GetAttributes("content", ""));
                                                     string StrImgUrl = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-active']/span/img").GetAttributes("data-backup", "");
-                                                    ma.mobileImage_1 = StrImgUrl;
-                                                    ma.mobileImage_2 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-next']/span/img").GetAttributes("data-backup", "");
-                                                    ma.mobileImage_3 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide ']/span/img").GetAttributes("data-backup", "");
-                                                    ma.mobileImage_4 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide '][2]/span/img").GetAttributes("data-backup", "");
+                                                    detailMobile.mobileImage_1 = StrImgUrl;
+                                                    detailMobile.mobileImage_2 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-next']/span/img").GetAttributes("data-backup", "");
+                                                    detailMobile.mobileImage_3 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide ']/span/img").GetAttributes("data-backup", "");
+                                                    detailMobile.mobileImage_4 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide '][2]/span/img").GetAttributes("data-backup", "");
                                                     var detailData = node.GetNode("/div[@class='container details']");
                                                     var detailInfos = detailData.GetNode("/div[@class='row']/div[@class='col-lg-3 col-sm-12']/div[@class='row']/div[@class='col-lg-8 col-sm-12 list-detail'] / h6[@class='mb-4']").GetHtml();
                                                     var detailItems = detailInfos.Split("<div").ToList();
 
 
                                                     string str = detailItems.Find(item => item.Contains("Sertifi"));
-                                                    ma.Sertifi = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    detailMobile.Sertifi = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("nomor-id"));
-                                                    ma.idProperty = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    detailMobile.idProperty = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("Telah"));
-                                                    ma.dtTimestampListed = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    detailMobile.dtTimestampListed = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
                                                     str = detailItems.Find(item => item.Contains("Lebar"));
-                                                    ma.Wd = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
+                                                    detailMobile.Wd = str?.Split('>').LastOrDefault().Split('<').FirstOrDefault();
 
                                                     // Data Pemilik
-                                                    ma.ownerNameTxt = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/div[@class='media-thumb']/h6").GetHtml();
-                                                    ma.ownerPhoneNumber = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/p[@class='mb-0 item-block']").GetHtml().Split("<br>").LastOrDefault();
+                                                    detailMobile.ownerNameTxt = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/div[@class='media-thumb']/h6").GetHtml();
+                                                    detailMobile.ownerPhoneNumber = detailData.GetNode("/div[@class='row']/div[@class='col-lg-8 col-sm-12']/div[@class='widget-item mb-4']/div[@class='media']/div[@class='media-body']/p[@class='mb-0 item-block']").GetHtml().Split("<br>").LastOrDefault();
 
 
-                                                    mobile.CopyFrom(ma);
-                                                    AddLog(string.Format("Data saved : {0}", ma.name), "Debug");
+                                                    mobile.CopyFrom(detailMobile);
+                                                    AddLog(string.Format("Data saved : {0}", detailMobile.name), "Debug");
                                                 });
 
                                                 Result.AddMapping(ToDataRow<CarState>(mobile));
@@ -477,30 +477,30 @@ namespace Obsalin
 
                             CarState Mobile = P.Data["detail"];
 
-                            JsonData detailObjectData = JsonMapper.ToObject(Mobile.businessTags.ToString());
+                            JsonData businessTagsData = JsonMapper.ToObject(Mobile.businessTags.ToString());
 
                             string mobileTags = "";
-                            foreach (KeyValuePair<string, JsonData> dtMObj in detailObjectData)
+                            foreach (KeyValuePair<string, JsonData> tag in businessTagsData)
                             {
 
-                                var tagKey = dtMObj.Key;
-                                var tagValue = JsonMapper.ToObject(dtMObj.Value.ToString());
+                                var tagKey = tag.Key;
+                                var tagValue = JsonMapper.ToObject(tag.Value.ToString());
                                 mobileTags += tagKey + "," + tagValue + ";";
                             }
                             Mobile.businessTags = mobileTags;
                             JsonData mobileDetailObjectData = JsonMapper.ToObject(Mobile.Detailed.ToString());
                             Mobile.Detailed = "";
-                            for (int dtM = 0; dtM < mobileDetailObjectData.Count; dtM++)
+                            for (int sectionIndex = 0; sectionIndex < mobileDetailObjectData.Count; sectionIndex++)
                             {
-                                JsonData mobileDetailData = mobileDetailObjectData[dtM];
+                                JsonData mobileDetailData = mobileDetailObjectData[sectionIndex];
                                 JsonData mobileSectionObj = JsonMapper.ToObject(mobileDetailData.ToString());
 
-                                var dtMTitle = mobileSectionObj["title"];
-                                var dtMDetails = JsonMapper.ToObject(mobileSectionObj["details"].ToString());
-                                for (int detIndx = 0; detIndx < dtMDetails.Count; detIndx++)
+                                var sectionTitle = mobileSectionObj["title"];
+                                var sectionDetails = JsonMapper.ToObject(mobileSectionObj["details"].ToString());
+                                for (int detIndx = 0; detIndx < sectionDetails.Count; detIndx++)
                                 {
 
-                                    var detailsMobileValue = JsonMapper.ToObject(dtMDetails[detIndx].ToString());
+                                    var detailsMobileValue = JsonMapper.ToObject(sectionDetails[detIndx].ToString());
                                     var detailsMobileValueKey = detailsMobileValue["key"];
                                     if (detailsMobileValueKey.ToString().Contains("Property Area Size("))
                                     {
@@ -509,7 +509,7 @@ namespace Obsalin
 
                                         Mobile.Si = double.Parse(S.Trim());
                                     }
-                                    Mobile.Detailed += dtMTitle + "=" + dtMDetails[detIndx].ToString() + ";";
+                                    Mobile.Detailed += sectionTitle + "=" + sectionDetails[detIndx].ToString() + ";";
                                 }
                             }
 
@@ -522,23 +522,23 @@ namespace Obsalin
                             await P.GetContactId("", 1, Mobile.P);
 
                             Mobile.Contacts = P.Contacts;
-                            JsonData dataJson = JsonMapper.ToObject(Mobile.Contacts ?? "[]");
+                            JsonData contactsData = JsonMapper.ToObject(Mobile.Contacts ?? "[]");
                             string concat = "";
-                            for (int i = 0; i < dataJson.Count; i++)
+                            for (int i = 0; i < contactsData.Count; i++)
                             {
-                                var mobileMV = dataJson[i];
-                                var objSection = JsonMapper.ToObject(mobileMV.ToString());
+                                var contact = contactsData[i];
+                                var contactData = JsonMapper.ToObject(contact.ToString());
 
-                                var mobilePns = objSection["phone_numbers"];
-                                concat += mobilePns[0]["full_phone_number"].ToString() + ",";
+                                var phoneNumbers = contactData["phone_numbers"];
+                                concat += phoneNumbers[0]["full_phone_number"].ToString() + ",";
 
                             }
                             if (concat.EndsWith(",")) concat = concat.Substring(0, concat.Length - 1);
                             Mobile.ownerPhoneNumber = concat;
                             var detailsProperty = P.Data["property_details_info"].ToString();
 
-                            JsonData detailObjectData2 = JsonMapper.ToObject(detailsProperty);
-                            foreach (KeyValuePair<string, JsonData> propInfo in detailObjectData2)
+                            JsonData propertyDetailsData = JsonMapper.ToObject(detailsProperty);
+                            foreach (KeyValuePair<string, JsonData> propInfo in propertyDetailsData)
                             {
                                 var propValue = JsonMapper.ToObject(propInfo.Value.ToString());
                                     var propValueTitle = propValue["title"];
