@@ -217,7 +217,7 @@ namespace Obsalin
                             }
                             while (IsWorking && !CurrentBrowser.IsPageLoaded)
                             {
-                                ExecuteScriptAsync($"window.scrollTo({0},(document.body.scrollHeight-window.innerHeight)*0.9);");
+                                ExecuteScriptAsync("window.scrollTo(0,(document.body.scrollHeight-window.innerHeight)*0.9);");
                                 AddLog("Expanding..");
                                 await Delay(1000);                                
                             }
@@ -274,11 +274,7 @@ namespace Obsalin
                                         {
                                             htmlDoc.DeleteAll();
                                             htmlDoc.LoadHtml(response);
-                                            Node TheRoot = null;
-                                            if (TheRoot == null)
-                                            {
-                                                TheRoot = htmlDoc.GetDocumentNode();
-                                            }
+                                            Node TheRoot = htmlDoc.GetDocumentNode();
                                             var DataNode = TheRoot.GetNodes();
                                             AddLog(string.Format("node Length : {0}", DataNode.Length), "Debug");
                                             int lenData = DataNode.Length;
@@ -293,7 +289,7 @@ namespace Obsalin
 
                                                     if (node == null)
                                                     {
-                                                        AddLog(string.Format("Getting Details Data failed, retrying.. : "), "Debug");
+                                                        AddLog("Getting Details Data failed, retrying.. : ", "Debug");
 
                                                         while (retryCount <= maxRetry)
                                                         {
@@ -318,8 +314,7 @@ namespace Obsalin
                                                         return;
                                                     }
                                                     detailMobile.cardYoutubeLink = node.GetNode("/div[@class='video-wrapper']/iframe[@class='video-item html-content']").GetAttributes("src", "");
-                                                    System.Data.DataTable mobileImageDtItem = new System.Data.DataTable();
-                                                    mobileImageDtItem.Clear();
+                                                    DataTable mobileImageDtItem = new DataTable();
                                                     mobileImageDtItem.Columns.Add("mobileImageItem");
                                                     var imageSlider = node.GetNode("/div[@class='swiper-container-detail swiper-container-initialized swiper-container-horizontal']");
                                                     {
@@ -345,7 +340,7 @@ namespace Obsalin
 
                                                     detailMobile.price = node.GetNode("/div[@class='media-body']/h5[@class='dyn-cls colorcard-mobile-name m-0']").GetHtml();
                                                     detailMobile.mobileMerken = node.GetNode("/div[@class='media-body']/div[@class='product-infomation']/h2/p[@class='m-0']").GetHtml();
-                                                    detailMobile.description = (node.GetNode("/meta[@property='og:description']").GetAttributes("content", ""));
+                                                    detailMobile.description = node.GetNode("/meta[@property='og:description']").GetAttributes("content", "");
                                                     string StrImgUrl = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-active']/span/img").GetAttributes("data-backup", "");
                                                     detailMobile.mobileImage_1 = StrImgUrl;
                                                     detailMobile.mobileImage_2 = node.GetNode("/div[@class='swiper-wrapper']/div[@class='swiper-slide swiper-slide-next']/span/img").GetAttributes("data-backup", "");
@@ -381,7 +376,7 @@ namespace Obsalin
                                         catch (Exception e)
                                         {
                                             AddLog(string.Format("Error getting Details data {0}", e.Message), "Debug");
-                                            AddLog(string.Format("{0}", response), "Debug");
+                                            AddLog(response, "Debug");
                                             return;
                                         }
 
