@@ -110,8 +110,7 @@ public partial class FrmPropertycloudMuSetting : UIEditForm
 
     private void BtnReset_Click(object sender, EventArgs e)
     {
-        AppSettings appSettings = new AppSettings();
-        SetCfg(appSettings);
+        SetCfg(new AppSettings());
     }
 
     private void IsSaveOnlyHasPhone_CheckedChanged(object sender, EventArgs e)
@@ -157,9 +156,7 @@ public partial class FrmPropertycloudMuSetting : UIEditForm
             }
             step = 3;
             Session.Cfg.Username = Username.Text;
-            AppSettings cfg = Session.Cfg;
-            string text = "";
-            cfg.Password = Password.Text.EncryptRSA(text);
+            Session.Cfg.Password = Password.Text.EncryptRSA("");
             Session.Cfg.IsSaveOnlyHasPhone = IsSaveOnlyHasPhone.Checked;
             Session.Cfg.IntervalListMin = Convert.ToInt32(IntervalListMin.Text);
             Session.Cfg.IntervalListMax = Convert.ToInt32(IntervalListMax.Text);
