@@ -57,13 +57,7 @@ namespace Obsalin
         this.Session.ListIdsStr = TreeviewHelper.Descendants(this.SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Text).ToList();
         this.Session.IsDebug = this.IsDebug.Checked;
 
-        this.Category.Enabled = false;
-        this.LimitResults.Enabled = false;
-        this.SaveToList.Enabled = false;
-        this.BtnAddList.Enabled = false;
-        this.BtnRefreshList.Enabled = false;
-        this.BtnOtherOptions.Enabled = false;
-        this.BtnActions.Enabled = false;
+        this.SetInputsEnabled(false);
         this.Progres.Visible = false;
         this.BtnExportToExcel.Visible = this.Result.Datas.Count > 0;
         this.Session.Page = 1;
@@ -95,14 +89,20 @@ namespace Obsalin
         this.Session.IsProcessing = false;
         this.BtnProses.Text = T.Start;
         this.BtnProses.Enabled = true;
-        this.Category.Enabled = true;
-        this.LimitResults.Enabled = true;
-        this.SaveToList.Enabled = true;
-        this.BtnAddList.Enabled = true;
-        this.BtnRefreshList.Enabled = true;
-        this.BtnOtherOptions.Enabled = true;
-        this.BtnActions.Enabled = true;
+        this.SetInputsEnabled(true);
       }
+    }
+
+    /// <summary>Turns off the controls a run locks, or turns them back on.</summary>
+    private void SetInputsEnabled(bool enabled)
+    {
+      this.Category.Enabled = enabled;
+      this.LimitResults.Enabled = enabled;
+      this.SaveToList.Enabled = enabled;
+      this.BtnAddList.Enabled = enabled;
+      this.BtnRefreshList.Enabled = enabled;
+      this.BtnOtherOptions.Enabled = enabled;
+      this.BtnActions.Enabled = enabled;
     }
   }
 }
